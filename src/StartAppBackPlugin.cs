@@ -1,0 +1,30 @@
+using StartApp;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StartAppBackPlugin : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+        StartAppWrapper.loadAd();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetKeyUp(KeyCode.Escape))
+        {
+            if (StartAppWrapper.onBackPressed(gameObject.name) == false)
+            {
+                exit();
+            }
+        }
+    }
+
+    private void exit()
+    {
+        Application.Quit();
+    }
+}
