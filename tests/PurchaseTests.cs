@@ -8,7 +8,7 @@ public class PurchaseTests : IInAppPurchaseResult
 {
     bool finished;
 
-    public void FinishPurchase()
+    void IInAppPurchaseResult.FinishPurchase()
     {
         finished = true;
     }
