@@ -231,14 +231,7 @@ namespace UnityEngine
             get { return mParent; }
             set
             {
-                if (mParent == null)
-                {
-                    Engine.roots.Remove(gameObject);
-                }
-                else
-                {
-                    mParent.children.Remove(this);
-                }
+                Engine.roots.Remove(gameObject);
                 mParent = value;
                 value.children.Add(this);
             }
