@@ -17,15 +17,15 @@ public class CrossAd : MonoBehaviour
     {
         WWW stringWWW = new WWW(URL);
         yield return stringWWW;
-        // On failure the error message is stored instead, so feedText holds either the feed or the
-        // error.
+        // On failure feedText keeps its value and the error is only logged, so the buttons that
+        // open feedText never open the error as a link.
         if (stringWWW.error == null)
         {
             feedText = stringWWW.data;
         }
         else
         {
-            feedText = stringWWW.error;
+            Debug.Log(stringWWW.error);
         }
         stringWWW.Dispose();
         Debug.Log(feedText);

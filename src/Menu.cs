@@ -173,13 +173,16 @@ public class Menu : MonoBehaviour
                     .FindChild("elfreni").GetComponentInChildren<UISprite>().spriteName = "cekmedenonce";
                 break;
             case "nextLevel":
+                // Level40 is the last level, so after it there is no next level to open.
+                if (mevcutLevel == 40)
+                {
+                    break;
+                }
                 // The current level has to be switched off before the increment, while mevcutLevel
                 // still names it.
                 GameObject.Find("Levels").transform.FindChild("Level" + (mevcutLevel)).gameObject.SetActive(false);
                 mevcutLevel++;
-                // From 15 onward no level object is activated, but mevcutLevel still increases and
-                // the driving panel is shown.
-                if (mevcutLevel < 15)
+                if (mevcutLevel <= 40)
                 {
                     GameObject.Find("Levels").transform.FindChild("Level" + (mevcutLevel)).gameObject.SetActive(true);
                     levelButonBasildi = true;

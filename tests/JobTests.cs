@@ -22,7 +22,7 @@ public class JobTests
     public JobTests()
     {
         PlayerPrefs.DeleteAll();
-        CrossAd.feedText = null;
+        CrossAd.feedText = string.Empty;
         Console.SetOut(output);
         Game.Start();
     }
@@ -50,10 +50,10 @@ public class JobTests
         Do("enter onCollider", "enter arkaCollider", "enter solCollider", "enter sagCollider", "AracTrue elfreni", "wait 1.1");
     }
 
-    static void WaitForFeed()
+    static void WaitFor(Func<bool> done)
     {
         var deadline = DateTime.Now.AddSeconds(10);
-        while (CrossAd.feedText == null && DateTime.Now < deadline)
+        while (!done() && DateTime.Now < deadline)
         {
             Do("wait 0.05");
         }
@@ -162,7 +162,6 @@ public class JobTests
     [Fact]
     public void EndAndGameOverMenus()
     {
-        WaitForFeed();
         Open(1);
         Park();
         Do("EndLevels facebook", "EndLevels rate", "EndLevels download");
@@ -184,14 +183,21 @@ public class JobTests
     }
 
     [Fact]
-    public void NextLevelOpensNoLevelFromFifteenOn()
+    public void NextLevelOpensEachLevelUpToTheLast()
     {
         PlayerPrefs.SetString("levelKilit14", "true");
         Open(14);
+        for (int level = 15; level <= 40; level++)
+        {
+            Park();
+            Do("EndLevels nextLevel");
+            Assert.True(LevelOpen(level));
+        }
         Park();
         Do("EndLevels nextLevel");
-        Assert.Equal(15, Menu.mevcutLevel);
-        Assert.DoesNotContain(true, Enumerable.Range(1, 40).Select(LevelOpen));
+        Assert.Equal(40, Menu.mevcutLevel);
+        Assert.True(LevelOpen(40));
+        Assert.True(Scene.menu.endLevelMenuPanel.activeSelf);
     }
 
     [Fact]
@@ -337,18 +343,16 @@ public class JobTests
     }
 
     [Fact]
-    public void FeedErrorAtStartIsWhatCrossAdOpens()
+    public void FeedErrorAtStartIsLoggedAndNotOpened()
     {
-        WaitForFeed();
-        Assert.Contains("feeds.example", CrossAd.feedText);
+        WaitFor(() => output.ToString().Contains("feeds.example"));
         Do("MainMenu crossAd");
-        Assert.Equal(1, Said("OpenURL " + CrossAd.feedText));
+        Assert.Equal(1, Said("OpenURL "));
     }
 
     [Fact]
     public void FeedReadsWhatTheServerSends()
     {
-        WaitForFeed();
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
         Task.Run(() =>
@@ -361,7 +365,7 @@ public class JobTests
         var crossAd = GameObject.Find("StartApp").GetComponent<CrossAd>();
         CrossAd.feedText = null;
         crossAd.StartCoroutine(crossAd.getFeed("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/CrossAd.txt"));
-        WaitForFeed();
+        WaitFor(() => CrossAd.feedText != null);
         server.Stop();
         Assert.Equal("market://promo/app", CrossAd.feedText);
     }
