@@ -21,22 +21,22 @@ public class UIViewport : MonoBehaviour
 		{
 			if (this.topLeft.gameObject.activeInHierarchy)
 			{
-				Vector3 vector = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
-				Vector3 vector2 = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
+				Vector3 topLeftPoint = this.sourceCamera.WorldToScreenPoint(this.topLeft.position);
+				Vector3 bottomRightPoint = this.sourceCamera.WorldToScreenPoint(this.bottomRight.position);
 				// Converts the two marker positions to a normalized viewport rect; screen y grows
 				// upward, so the bottom edge comes from bottomRight. Example: markers at (100,500)
 				// and (300,200) on a 1000x1000 screen give (0.1, 0.2, 0.2, 0.3).
-				Rect rect = new Rect(vector.x / (float)Screen.width, vector2.y / (float)Screen.height, (vector2.x - vector.x) / (float)Screen.width, (vector.y - vector2.y) / (float)Screen.height);
+				Rect rect = new Rect(topLeftPoint.x / Screen.width, bottomRightPoint.y / Screen.height, (bottomRightPoint.x - topLeftPoint.x) / Screen.width, (topLeftPoint.y - bottomRightPoint.y) / Screen.height);
 				// Scales orthographic size by the rect height so content keeps its scale as the
 				// area shrinks.
-				float num = this.fullSize * rect.height;
+				float size = this.fullSize * rect.height;
 				if (rect != this.mCam.rect)
 				{
 					this.mCam.rect = rect;
 				}
-				if (this.mCam.orthographicSize != num)
+				if (this.mCam.orthographicSize != size)
 				{
-					this.mCam.orthographicSize = num;
+					this.mCam.orthographicSize = size;
 				}
 				this.mCam.enabled = true;
 			}
