@@ -98,7 +98,7 @@ public class AracKontrol : MonoBehaviour
                 break;
 
             case "sol":
-                sol = -0;
+                sol = 0;
                 break;
             case "sag":
                 sol = 0;

@@ -39,7 +39,7 @@ public class CarSteeringWheel : MonoBehaviour {
 		
 		// Vector2.Angle is unsigned (0 to 180 degrees from straight up), so left and right are
 		// told apart later by comparing the touch x with the centre.
-		wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3(UICamera.lastTouchPosition.x - wheelCenter.x, UICamera.lastTouchPosition.y - wheelCenter.y, 0));;
+		wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3(UICamera.lastTouchPosition.x - wheelCenter.x, UICamera.lastTouchPosition.y - wheelCenter.y, 0));
 		isReset = false;
 	}
 	

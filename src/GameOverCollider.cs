@@ -14,8 +14,8 @@ public class GameOverCollider : MonoBehaviour
         // Static flag persists across level reloads, so it is cleared per level.
         Menu.birTarafCarpti = false;
         // These object names must match the UI hierarchy, or Start throws.
-        gameOverPanel = UnityEngine.GameObject.Find("UI Root").transform.FindChild("Camera").transform.FindChild("GameOver").transform.gameObject;
-        aracPanel = UnityEngine.GameObject.Find("UI Root").transform.FindChild("Camera").transform.FindChild("AracPanel").transform.gameObject;
+        gameOverPanel = GameObject.Find("UI Root").transform.FindChild("Camera").transform.FindChild("GameOver").transform.gameObject;
+        aracPanel = GameObject.Find("UI Root").transform.FindChild("Camera").transform.FindChild("AracPanel").transform.gameObject;
     }
     void Update()
     {
